@@ -1,0 +1,171 @@
+using System;
+using System.Runtime.InteropServices;
+using System.Threading.Tasks;
+using Xunit;
+
+namespace AppServerClient.Tests
+{
+    [Collection("Servidor")]
+    public class JallaRoTests
+    {
+        private readonly ServidorFixture servidor;
+
+        public JallaRoTests(ServidorFixture servidor)
+        {
+            this.servidor = servidor;
+        }
+
+        [Fact]
+        public void Set_Appserver_UsaHostPuertoYServicio()
+        {
+            using (JallaRo jallaRo = new JallaRo())
+            {
+                jallaRo.Set_Appserver("127.0.0.1:" + servidor.Puerto, "OtroServicio");
+                object datos;
+                string error;
+                Assert.Equal(1, jallaRo.ProgramLogin(new object[] { "CAXGEN", "ana", "ana123" }, out datos, out error));
+                Assert.NotEmpty(error);
+            }
+            using (servidor.Conectar())
+            {
+            }
+        }
+
+        [Fact]
+        public void ProgramLogin_DaLos32ValoresOElErrorDelServidor()
+        {
+            using (JallaRo jallaRo = new JallaRo())
+            {
+                jallaRo.Set_Appserver("127.0.0.1:" + servidor.Puerto, "AppServer");
+                object datos;
+                string error;
+                Assert.Equal(1, jallaRo.ProgramLogin(new object[] { "CAXGEN", "ana", "mala" }, out datos, out error));
+                Assert.Equal("Clave incorrecta para el usuario ana", error);
+
+                Assert.Equal(0, jallaRo.ProgramLogin(new object[] { "CAXGEN", "ana", "ana123" }, out datos, out error));
+                object[] valores = (object[])datos;
+                Assert.Equal(32, valores.Length);
+                Assert.Equal(new object[] { "CAXGEN", "79123456", "Ana Rojas" }, new[] { valores[0], valores[1], valores[2] });
+                Assert.Equal("/opt/programas/caxgen", valores[9]);
+                Assert.Equal("01", valores[13]);
+            }
+        }
+
+        [Fact]
+        public void Generic_DevuelveLosParametrosYEnviaDBNullComoVacio()
+        {
+            using (JallaRo jallaRo = servidor.Conectar())
+            {
+                object salida;
+                Assert.Equal(0, jallaRo.Generic(new object[] { "PR_CALCULA", 7, "x" }, out salida));
+                Assert.Equal(new object[] { 7, "x" }, (object[])salida);
+                // [""]: procedimiento vacio, que el servidor responde con 1
+                Assert.Equal(1, jallaRo.Generic(DBNull.Value, out salida));
+                Assert.Empty((object[])salida);
+            }
+        }
+
+        [Fact]
+        public void BuscarFechaServidor_DaElRelojDelServidor()
+        {
+            using (JallaRo jallaRo = servidor.Conectar())
+            {
+                Assert.InRange(jallaRo.BuscarFechaServidor(), DateTime.Now.AddSeconds(-10), DateTime.Now.AddSeconds(10));
+            }
+        }
+
+        [Fact]
+        public void ActualizarSalidas_ColocaDiafesFalso()
+        {
+            using (JallaRo jallaRo = servidor.Conectar("SISV"))
+            {
+                jallaRo.ActualizarSalidas("SISV");
+                object datos;
+                string error;
+                jallaRo.ProgramLogin(new object[] { "SISV", "ana", "ana123" }, out datos, out error);
+                Assert.Equal(false, ((object[])datos)[27]);
+            }
+        }
+
+        [Fact]
+        public void BuscarPathProgramaArreglo_DaElPath()
+        {
+            using (JallaRo jallaRo = servidor.Conectar())
+            {
+                object salida;
+                jallaRo.BuscarPathProgramaArreglo(new object[] { "SISV" }, "", "", "", out salida);
+                Assert.Equal(new object[] { "/opt/programas/sisv" }, (object[])salida);
+            }
+        }
+
+        [Fact]
+        public void GenerarRMT_DaElNumeroOMenosUnoSinAsunto()
+        {
+            using (JallaRo jallaRo = servidor.Conectar())
+            {
+                object[] mensaje = { "CAXGEN", "", "", "", "Cierre", "Caja cerrada", "", "", "100", "79123456", "" };
+                Assert.True(jallaRo.GenerarRMT(mensaje) > 0);
+                mensaje[4] = "";
+                Assert.Equal(-1, jallaRo.GenerarRMT(mensaje));
+            }
+        }
+
+        [Fact]
+        public void EjecutarSQL_ManejaElConsecutivoDeRmtTrans()
+        {
+            using (JallaRo jallaRo = servidor.Conectar())
+            {
+                object salida;
+                string error;
+                Assert.Equal(0, jallaRo.EjecutarSQL(new object[] { "SISV", "A" }, out salida, out error));
+                int actual = (int)((object[])salida)[0];
+                jallaRo.EjecutarSQL(new object[] { "SISV", "C" }, out salida, out error);
+                Assert.Equal(actual + 1, ((object[])salida)[0]);
+                jallaRo.EjecutarSQL(new object[] { "SISV", "I" }, out salida, out error);
+                Assert.Equal(actual + 1, ((object[])salida)[0]);
+                jallaRo.EjecutarSQL(new object[] { "SISV", "D" }, out salida, out error);
+                Assert.Equal(actual, ((object[])salida)[0]);
+
+                Assert.Equal(1, jallaRo.EjecutarSQL(new object[] { "SISV", "X" }, out salida, out error));
+                Assert.Equal("Operacion X no valida: use C, I, D o A", error);
+            }
+        }
+
+        [Fact]
+        public void LlamadaSinLogin_EsCOMExceptionConElTextoDelFault()
+        {
+            using (JallaRo jallaRo = new JallaRo())
+            {
+                jallaRo.Set_Appserver("127.0.0.1:" + servidor.Puerto, "AppServer");
+                COMException ex = Assert.Throws<COMException>(() => jallaRo.BuscarFechaServidor());
+                Assert.Equal("La sesion no ha iniciado: llame ProgramLogin primero", ex.Message);
+            }
+        }
+
+        [Fact]
+        public async Task SesionPerdida_ReconectaYReintentaOInformaInactividad()
+        {
+            using (JallaRo reconecta = servidor.Conectar())
+            using (JallaRo informa = servidor.Conectar())
+            {
+                servidor.Reiniciar();
+                // Mono nota la sesion perdida como TimeoutException: las dos esperas van a la vez.
+                Task<COMException> inactividad = Task.Run(() => Assert.Throws<COMException>(() => informa.BuscarFechaServidor()));
+                int registros;
+                object parametros = "";
+                object ownerData = null;
+                Assert.NotNull(reconecta.AS_GetRecords("EMPLEADOS", -1, out registros, 0, "", ref parametros, ref ownerData));
+                Assert.True(registros > 0);
+                Assert.Contains("El tiempo de inactividad ha sido superado", (await inactividad).Message);
+            }
+        }
+
+        [Fact]
+        public void Dispose_CierraElCanal()
+        {
+            JallaRo jallaRo = servidor.Conectar();
+            jallaRo.Dispose();
+            Assert.Throws<COMException>(() => jallaRo.BuscarFechaServidor());
+        }
+    }
+}
