@@ -1,6 +1,6 @@
 using System;
+using System.Net.Sockets;
 using System.Runtime.InteropServices;
-using System.Threading.Tasks;
 using Xunit;
 
 namespace AppServerClient.Tests
@@ -16,27 +16,20 @@ namespace AppServerClient.Tests
         }
 
         [Fact]
-        public void Set_Appserver_UsaHostPuertoYServicio()
+        public void Set_Appserver_ConectaAlHostYPuerto()
         {
             using (JallaRo jallaRo = new JallaRo())
             {
-                jallaRo.Set_Appserver("127.0.0.1:" + servidor.Puerto, "OtroServicio");
-                object datos;
-                string error;
-                Assert.Equal(1, jallaRo.ProgramLogin(new object[] { "CAXGEN", "ana", "ana123" }, out datos, out error));
-                Assert.NotEmpty(error);
+                Assert.ThrowsAny<SocketException>(() => jallaRo.Set_Appserver("127.0.0.1:" + ServidorFixture.PuertoLibre(), "AppServer"));
             }
-            using (servidor.Conectar())
-            {
-            }
+            servidor.Conectar().Dispose();
         }
 
         [Fact]
         public void ProgramLogin_DaLos32ValoresOElErrorDelServidor()
         {
-            using (JallaRo jallaRo = new JallaRo())
+            using (JallaRo jallaRo = servidor.Nuevo())
             {
-                jallaRo.Set_Appserver("127.0.0.1:" + servidor.Puerto, "AppServer");
                 object datos;
                 string error;
                 Assert.Equal(1, jallaRo.ProgramLogin(new object[] { "CAXGEN", "ana", "mala" }, out datos, out error));
@@ -134,29 +127,27 @@ namespace AppServerClient.Tests
         [Fact]
         public void LlamadaSinLogin_EsCOMExceptionConElTextoDelFault()
         {
-            using (JallaRo jallaRo = new JallaRo())
+            using (JallaRo jallaRo = servidor.Nuevo())
             {
-                jallaRo.Set_Appserver("127.0.0.1:" + servidor.Puerto, "AppServer");
                 COMException ex = Assert.Throws<COMException>(() => jallaRo.BuscarFechaServidor());
                 Assert.Equal("La sesion no ha iniciado: llame ProgramLogin primero", ex.Message);
             }
         }
 
         [Fact]
-        public async Task SesionPerdida_ReconectaYReintentaOInformaInactividad()
+        public void SesionPerdida_ReconectaYReintentaOInformaInactividad()
         {
             using (JallaRo reconecta = servidor.Conectar())
             using (JallaRo informa = servidor.Conectar())
             {
                 servidor.Reiniciar();
-                // Mono nota la sesion perdida como TimeoutException: las dos esperas van a la vez.
-                Task<COMException> inactividad = Task.Run(() => Assert.Throws<COMException>(() => informa.BuscarFechaServidor()));
                 int registros;
                 object parametros = "";
                 object ownerData = null;
                 Assert.NotNull(reconecta.AS_GetRecords("EMPLEADOS", -1, out registros, 0, "", ref parametros, ref ownerData));
                 Assert.True(registros > 0);
-                Assert.Contains("El tiempo de inactividad ha sido superado", (await inactividad).Message);
+                COMException ex = Assert.Throws<COMException>(() => informa.BuscarFechaServidor());
+                Assert.Contains("El tiempo de inactividad ha sido superado", ex.Message);
             }
         }
 

@@ -74,8 +74,9 @@ namespace AppServerClient.Tests
             {
                 jallaRo.AsignaEmpresa(new object[] { "02" });
                 int registros;
-                object parametros = "";
+                object parametros = new object[] { "02" };
                 Assert.Equal("52987654|Luis Vega\n", Texto(Registros(jallaRo, "EMPLEADOS", -1, ref parametros, out registros)));
+                Assert.Equal("", parametros);
             }
         }
     }

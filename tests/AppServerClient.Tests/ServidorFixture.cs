@@ -2,8 +2,8 @@ using System;
 using System.Net;
 using System.Net.Sockets;
 using System.ServiceModel;
+using System.Threading;
 using AppServer;
-using AppServerClient;
 using Xunit;
 
 namespace AppServerClient.Tests
@@ -16,11 +16,17 @@ namespace AppServerClient.Tests
 
         public ServidorFixture()
         {
+            Puerto = PuertoLibre();
+            Host = ServicioAppServer.Abrir(Puerto);
+        }
+
+        public static int PuertoLibre()
+        {
             TcpListener libre = new TcpListener(IPAddress.Loopback, 0);
             libre.Start();
-            Puerto = ((IPEndPoint)libre.LocalEndpoint).Port;
+            int puerto = ((IPEndPoint)libre.LocalEndpoint).Port;
             libre.Stop();
-            Host = ServicioAppServer.Abrir(Puerto);
+            return puerto;
         }
 
         /// <summary>Cierra el host y abre otro en el mismo puerto: las sesiones abiertas se pierden.</summary>
@@ -30,11 +36,21 @@ namespace AppServerClient.Tests
             Host = ServicioAppServer.Abrir(Puerto);
         }
 
+        /// <summary>Un JallaRo como lo crea un programa cliente, con Set_Appserver hecho.</summary>
+        public JallaRo Nuevo()
+        {
+            // Mono 6.8 pierde una conexion que acepta mientras cierra la sesion anterior, y el
+            // cliente espera para siempre: se deja cerrar la sesion de la prueba anterior.
+            Thread.Sleep(300);
+            JallaRo jallaRo = new JallaRo();
+            jallaRo.Set_Appserver("127.0.0.1:" + Puerto, "AppServer");
+            return jallaRo;
+        }
+
         /// <summary>Un JallaRo conectado y con login en el programa dado.</summary>
         public JallaRo Conectar(string programa = "CAXGEN")
         {
-            JallaRo jallaRo = new JallaRo();
-            jallaRo.Set_Appserver("127.0.0.1:" + Puerto, "AppServer");
+            JallaRo jallaRo = Nuevo();
             object datos;
             string error;
             Assert.Equal(0, jallaRo.ProgramLogin(new object[] { programa, "ana", "ana123" }, out datos, out error));
