@@ -72,7 +72,7 @@ namespace AppServer
                 throw new FaultException("La sesion no ha iniciado: llame ProgramLogin primero");
         }
 
-        private static Programa Programa(string codigo)
+        private static Programa ProgramaExistente(string codigo)
         {
             Programa p = Tablas.BuscarPrograma(codigo);
             if (p == null)
@@ -97,13 +97,13 @@ namespace AppServer
         {
             ValidarSesion();
             lock (Tablas.Candado)
-                Programa(pStCodProg).Diafes = false;
+                ProgramaExistente(pStCodProg).Diafes = false;
         }
 
         public void BuscarPathProgramaArreglo(object[] pArrPrograma, string pStParams, string pStTipUsua, string pStCodUsua, out object[] pDataOUT)
         {
             ValidarSesion();
-            pDataOUT = new object[] { Programa(Convert.ToString(pArrPrograma[0])).Path };
+            pDataOUT = new object[] { ProgramaExistente(Convert.ToString(pArrPrograma[0])).Path };
         }
 
         public int GenerarRMT(object[] pDataIN)
