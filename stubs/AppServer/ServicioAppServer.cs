@@ -173,9 +173,9 @@ namespace AppServer
             return Encoding.UTF8.GetBytes(string.Concat(lineas.Select(l => l + "\n")));
         }
 
-        private static byte[] Registros(SortedDictionary<string, string> tabla, Func<string, bool> incluir)
+        private static byte[] Registros(IEnumerable<KeyValuePair<string, string>> registros)
         {
-            return Paquete(tabla.Where(r => incluir(r.Key)).Select(r => r.Key + "|" + r.Value));
+            return Paquete(registros.Select(r => r.Key + "|" + r.Value));
         }
 
         private static string Texto(object valor)
@@ -215,9 +215,9 @@ namespace AppServer
             comandos[ProviderName] = new object[] { CommandText }.Concat(Params ?? new object[0]).ToArray();
             lock (Tablas.Candado)
             {
-                List<string> llaves = tabla.Keys.Take(Count < 0 ? tabla.Count : Count).ToList();
-                RecsOut = llaves.Count;
-                return Registros(tabla, llaves.Contains);
+                List<KeyValuePair<string, string>> registros = tabla.Take(Count < 0 ? tabla.Count : Count).ToList();
+                RecsOut = registros.Count;
+                return Registros(registros);
             }
         }
 
@@ -226,14 +226,14 @@ namespace AppServer
             SortedDictionary<string, string> tabla = Tabla(ProviderName);
             string llave = Lineas(Row).First().Split('|')[0];
             lock (Tablas.Candado)
-                return Registros(tabla, k => k == llave);
+                return Registros(tabla.Where(r => r.Key == llave));
         }
 
         public object AS_DataRequest(string ProviderName, object[] Data)
         {
             SortedDictionary<string, string> tabla = Tabla(ProviderName);
             lock (Tablas.Candado)
-                return Registros(tabla, k => Data.Any(d => Texto(d) == k));
+                return Registros(tabla.Where(r => Data.Any(d => Texto(d) == r.Key)));
         }
 
         public void AS_Execute(string ProviderName, string CommandText, ref object Params, ref object OwnerData)
