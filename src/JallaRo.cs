@@ -50,12 +50,14 @@ namespace AppServerClient
 
         /// <summary>
         /// Both values are stored before the channel is built, so a later reconnect reaches the
-        /// same server. The old channel is dropped without Close or Abort.
+        /// same server. The old channel is aborted, so its session ends.
         /// </summary>
         public void Set_Appserver(string valueA, string valueB)
         {
             g_valueA = valueA;
             g_valueB = valueB;
+            if (com != null)
+                ((System.ServiceModel.IClientChannel)com).Abort();
             com = new KactusDiscovery.ServiceWrapper<ServiceReference.IAppServerService>(valueA, valueB).Channel;
         }
 
@@ -96,14 +98,10 @@ namespace AppServerClient
 
                 return r;
             }
-            catch (System.TimeoutException )
+            // El servidor pudo aplicar el delta antes de vencer el tiempo: no se envia otra vez.
+            catch (System.TimeoutException tex)
             {
-                InicializaServer();
-                r = com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
-                if (r == null)
-                    return System.DBNull.Value;
-
-                return r;
+                throw new COMException(tex.GetType().FullName + Message);
             }
             catch (Exception ex)
             {
@@ -665,20 +663,10 @@ namespace AppServerClient
 
                 return rst;
             }
-            catch (System.TimeoutException)
+            // El servidor pudo hacer commit del consecutivo antes de vencer el tiempo: no se envia otra vez.
+            catch (System.TimeoutException ex)
             {
-                InicializaServer();
-
-                int rst = 0;
-                object[] data = (object[])pDataIN;
-
-                object[] out_data;
-
-                rst = com.EjecutarSQL(data, out out_data, out pStError);
-
-                pDataOUT = out_data;
-
-                return rst;
+                throw new COMException(ex.GetType().FullName + "  " + Message);
             }
             catch (Exception ex)
             {

@@ -1,6 +1,10 @@
 using System;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Runtime.InteropServices;
+using System.ServiceModel;
+using System.Text;
+using System.Threading;
 using Xunit;
 
 namespace AppServerClient.Tests
@@ -148,6 +152,21 @@ namespace AppServerClient.Tests
                 Assert.True(registros > 0);
                 COMException ex = Assert.Throws<COMException>(() => informa.BuscarFechaServidor());
                 Assert.Contains("El tiempo de inactividad ha sido superado", ex.Message);
+            }
+
+            // Un delta que vence cuando el servidor ya lo recibio se informa y no se envia otra vez.
+            using (JallaRo escribe = servidor.Conectar())
+            {
+                ((IContextChannel)typeof(JallaRo).GetField("com", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(escribe)).OperationTimeout = TimeSpan.FromSeconds(0.5);
+                ManualResetEvent ocupado = new ManualResetEvent(false);
+                Thread servidorLento = new Thread(() => { lock (AppServer.Tablas.Candado) { ocupado.Set(); Thread.Sleep(1000); } });
+                servidorLento.Start();
+                ocupado.WaitOne();
+                int errores;
+                object ownerData = null;
+                COMException vencido = Assert.Throws<COMException>(() => escribe.AS_ApplyUpdates("EMPLEADOS", Encoding.UTF8.GetBytes("+|T1|Uno\n"), -1, out errores, ref ownerData));
+                Assert.Contains("El tiempo de inactividad ha sido superado", vencido.Message);
+                servidorLento.Join();
             }
         }
 
