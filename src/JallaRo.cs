@@ -30,7 +30,7 @@ namespace AppServerClient
         /// User-facing text appended to the exception type name when a call times out or the
         /// connection is lost without a retry.
         /// </summary>
-        private string Message = "El tiempo de inactividad ha sido superado, por favor ingrese nuevamente";
+        private string MensajeInactividad = "El tiempo de inactividad ha sido superado, por favor ingrese nuevamente";
 
         public JallaRo()
         {
@@ -101,7 +101,7 @@ namespace AppServerClient
             // El servidor pudo aplicar el delta antes de vencer el tiempo: no se envia otra vez.
             catch (System.TimeoutException tex)
             {
-                throw new COMException(tex.GetType().FullName + Message);
+                throw new COMException(tex.GetType().FullName + MensajeInactividad);
             }
             catch (Exception ex)
             {
@@ -204,7 +204,7 @@ namespace AppServerClient
             }
             catch (TimeoutException tex)
             {
-                throw new COMException(tex.GetType().FullName + Message);
+                throw new COMException(tex.GetType().FullName + MensajeInactividad);
             }
             catch (Exception ex)
             {
@@ -231,7 +231,7 @@ namespace AppServerClient
             }
             catch (System.TimeoutException tex)
             {
-                throw new COMException(tex.GetType().FullName + Message);
+                throw new COMException(tex.GetType().FullName + MensajeInactividad);
             }
             catch (Exception ex)
             {
@@ -258,7 +258,7 @@ namespace AppServerClient
             }
             catch (System.TimeoutException tex)
             {
-                throw new COMException(tex.GetType().FullName + Message);
+                throw new COMException(tex.GetType().FullName + MensajeInactividad);
             }
             catch (Exception ex)
             {
@@ -285,7 +285,7 @@ namespace AppServerClient
             }
             catch (System.TimeoutException tex)
             {
-                throw new COMException(tex.GetType().FullName + Message);
+                throw new COMException(tex.GetType().FullName + MensajeInactividad);
             }
             catch (Exception ex)
             {
@@ -313,7 +313,7 @@ namespace AppServerClient
             }
             catch (System.TimeoutException tex)
             {
-                throw new COMException(tex.GetType().FullName + Message);
+                throw new COMException(tex.GetType().FullName + MensajeInactividad);
             }
             catch (Exception ex)
             {
@@ -439,11 +439,11 @@ namespace AppServerClient
             }
             catch (System.ServiceModel.CommunicationException ex)
             {
-                throw new COMException(ex.GetType().FullName + Message);
+                throw new COMException(ex.GetType().FullName + MensajeInactividad);
             }
             catch (System.TimeoutException ex)
             {
-                throw new COMException(ex.GetType().FullName + Message);
+                throw new COMException(ex.GetType().FullName + MensajeInactividad);
             }
             catch (Exception ex)
             {
@@ -466,11 +466,11 @@ namespace AppServerClient
             }
             catch (System.ServiceModel.CommunicationException ex)
             {
-                throw new COMException(ex.GetType().FullName + "  " + Message);
+                throw new COMException(ex.GetType().FullName + "  " + MensajeInactividad);
             }
             catch (System.TimeoutException ex)
             {
-                throw new COMException(ex.GetType().FullName + "  " + Message);
+                throw new COMException(ex.GetType().FullName + "  " + MensajeInactividad);
             }
             catch (Exception ex)
             {
@@ -494,11 +494,11 @@ namespace AppServerClient
             }
             catch (System.ServiceModel.CommunicationException ex)
             {
-                throw new COMException(ex.GetType().FullName + "  " + Message);
+                throw new COMException(ex.GetType().FullName + "  " + MensajeInactividad);
             }
             catch (System.TimeoutException ex)
             {
-                throw new COMException(ex.GetType().FullName + "  " + Message);
+                throw new COMException(ex.GetType().FullName + "  " + MensajeInactividad);
             }
             catch (Exception ex)
             {
@@ -527,11 +527,11 @@ namespace AppServerClient
             }
             catch (System.ServiceModel.CommunicationException ex)
             {
-                throw new COMException(ex.GetType().FullName + "  " + Message);
+                throw new COMException(ex.GetType().FullName + "  " + MensajeInactividad);
             }
             catch (System.TimeoutException ex)
             {
-                throw new COMException(ex.GetType().FullName + "  " + Message);
+                throw new COMException(ex.GetType().FullName + "  " + MensajeInactividad);
             }
             catch (Exception ex)
             {
@@ -572,11 +572,11 @@ namespace AppServerClient
             }
             catch (System.ServiceModel.CommunicationException ex)
             {
-                throw new COMException(ex.GetType().FullName + "  " + Message);
+                throw new COMException(ex.GetType().FullName + "  " + MensajeInactividad);
             }
             catch (System.TimeoutException ex)
             {
-                throw new COMException(ex.GetType().FullName + "  " + Message);
+                throw new COMException(ex.GetType().FullName + "  " + MensajeInactividad);
             }
             catch (Exception ex)
             {
@@ -603,11 +603,11 @@ namespace AppServerClient
             }
             catch (System.ServiceModel.CommunicationException ex)
             {
-                throw new COMException(ex.GetType().FullName + "  " + Message);
+                throw new COMException(ex.GetType().FullName + "  " + MensajeInactividad);
             }
             catch (System.TimeoutException ex)
             {
-                throw new COMException(ex.GetType().FullName + "  " + Message);
+                throw new COMException(ex.GetType().FullName + "  " + MensajeInactividad);
             }
             catch (Exception ex)
             {
@@ -666,7 +666,7 @@ namespace AppServerClient
             // El servidor pudo hacer commit del consecutivo antes de vencer el tiempo: no se envia otra vez.
             catch (System.TimeoutException ex)
             {
-                throw new COMException(ex.GetType().FullName + "  " + Message);
+                throw new COMException(ex.GetType().FullName + "  " + MensajeInactividad);
             }
             catch (Exception ex)
             {
