@@ -563,8 +563,7 @@ namespace AppServerClient
             try
             {
                 object[] data = (object[])pDataIN;
-                int i_rst = com.GenerarRMT(data);
-                return i_rst;
+                return com.GenerarRMT(data);
             }
             catch (System.ServiceModel.FaultException ex)
             {
