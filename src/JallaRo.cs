@@ -88,7 +88,7 @@ namespace AppServerClient
                 throw new COMException(ex.Message);
             }
             // Si se exede el tiempo de espera al llamar cada
-            // método se realiza nuevamente la dell al ws.
+            // método se realiza nuevamente la llamada al ws.
             catch (System.ServiceModel.CommunicationException )
             {
                 InicializaServer();
@@ -151,7 +151,7 @@ namespace AppServerClient
                 throw new COMException(ex.Message);
             }
             // Si se exede el tiempo de espera al llamar cada
-            // método se realiza nuevamente la dell al ws.
+            // método se realiza nuevamente la llamada al ws.
             catch (System.ServiceModel.CommunicationException )
             {
                 InicializaServer();
@@ -196,7 +196,7 @@ namespace AppServerClient
                 throw new COMException(ex.Message);
             }
             // Si se exede el tiempo de espera al llamar cada
-            // método se realiza nuevamente la dell al ws.
+            // método se realiza nuevamente la llamada al ws.
             catch (System.ServiceModel.CommunicationException )
             {
                 InicializaServer();
@@ -223,7 +223,7 @@ namespace AppServerClient
                 throw new COMException(ex.Message);
             }
             // Si se exede el tiempo de espera al llamar cada
-            // método se realiza nuevamente la dell al ws.
+            // método se realiza nuevamente la llamada al ws.
             catch (System.ServiceModel.CommunicationException )
             {
                 InicializaServer();
@@ -250,7 +250,7 @@ namespace AppServerClient
                 throw new COMException(ex.Message);
             }
             // Si se exede el tiempo de espera al llamar cada
-            // método se realiza nuevamente la dell al ws.
+            // método se realiza nuevamente la llamada al ws.
             catch (System.ServiceModel.CommunicationException)
             {
                 InicializaServer();
@@ -277,7 +277,7 @@ namespace AppServerClient
                 throw new COMException(ex.Message);
             }
             // Si se exede el tiempo de espera al llamar cada
-            // método se realiza nuevamente la dell al ws.
+            // método se realiza nuevamente la llamada al ws.
             catch (System.ServiceModel.CommunicationException )
             {
                 InicializaServer();
@@ -646,7 +646,7 @@ namespace AppServerClient
                 throw new COMException(ex.Message);
             }
             // Si se exede el tiempo de espera al llamar cada
-            // método se realiza nuevamente la dell al ws.
+            // método se realiza nuevamente la llamada al ws.
             catch (System.ServiceModel.CommunicationException)
             {
                 InicializaServer();
